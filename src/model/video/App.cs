@@ -1,0 +1,15 @@
+namespace LiveVideoDownload.model.video
+{
+    public class App 
+    {
+		
+		public InitialState initialState
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

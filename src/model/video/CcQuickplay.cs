@@ -1,0 +1,15 @@
+namespace LiveVideoDownload.model.video
+{
+    public class CcQuickplay 
+    {
+		
+		public CcResolution resolution
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

@@ -1,0 +1,15 @@
+namespace LiveVideoDownload.model.video
+{
+    public class Clients 
+    {
+		
+		public GraphqlServerClient graphqlServerClient
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

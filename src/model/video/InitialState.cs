@@ -1,0 +1,15 @@
+namespace LiveVideoDownload.model.video
+{
+    public class InitialState 
+    {
+		
+		public RoomStore roomStore
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

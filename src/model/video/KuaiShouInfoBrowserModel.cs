@@ -1,0 +1,15 @@
+namespace LiveVideoDownload.model.video
+{
+    public class KuaiShouInfoBrowserModel 
+    {
+		
+		public Clients clients
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

@@ -1,0 +1,15 @@
+namespace LiveVideoDownload.model.video
+{
+    public class KuaiShouLive 
+    {
+		
+		public KuaiShouLiveStream liveStream
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

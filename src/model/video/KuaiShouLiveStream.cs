@@ -1,0 +1,23 @@
+namespace LiveVideoDownload.model.video
+{
+    public class KuaiShouLiveStream 
+    {
+		
+		public string type
+		{
+			get;
+		
+			set;
+		
+		}
+    
+        public Json json
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

@@ -1,0 +1,39 @@
+namespace LiveVideoDownload.model.video
+{
+    public class Owner 
+    {
+		
+		public string id_str
+		{
+			get;
+		
+			set;
+		
+		}
+    
+        public string sec_uid
+		{
+			get;
+		
+			set;
+		
+		}
+    
+        public string nickname
+		{
+			get;
+		
+			set;
+		
+		}
+    
+        public Avatar_thumb avatar_thumb
+		{
+			get;
+		
+			set;
+		
+		}
+		
+	}
+}

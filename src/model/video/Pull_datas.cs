@@ -1,0 +1,7 @@
+namespace LiveVideoDownload.model.video
+{
+    public class Pull_datas 
+    {
+		
+	}
+}
