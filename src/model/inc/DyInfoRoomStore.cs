@@ -2,7 +2,7 @@ namespace LiveVideoDownload.model.inc
 {
     public class DyInfoRoomStore
     {
-        public DyInfoRoomInfo roomInfo { get; set; }
+        public LiveVideoDownload.model.video.RoomInfo roomInfo { get; set; }
 
         public string liveStatus { get; set; }
     }

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace LiveVideoDownload
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace LiveVideoDownload.model
+{
+    public class DataItemCrop
+    {
+    }
+}
