@@ -510,7 +510,7 @@ namespace LiveVideoDownload.model
                 string douyinId = "";
                 if (link.StartsWith("https://live.douyin.com/"))
                 {
-                    douyinId = link.IndexOf("?") != -1 ? link.Substring(0, link.IndexOf("?")) : link;
+                    douyinId = link.Substring("https://live.douyin.com/".Length);
                 }
                 string dpath = Setting.getConfig("data")?.ToString()+ "\\config\\";
                 string data_file=douyinId + ".json";
