@@ -60,7 +60,7 @@ namespace LiveVideoDownload.view.VideoCrop
                 var sec = int.Parse(recordments[0]);
                 var _startSec = currInfoPostion * this.TimeLimit;
                 var _endSec = (currInfoPostion + 1) * this.TimeLimit;
-                if (_startSec > sec || _endSec < sec)
+                if (_startSec > sec || _endSec <= sec)
                 {
                     continue;
                 }
