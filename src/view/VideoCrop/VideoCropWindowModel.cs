@@ -156,7 +156,7 @@ namespace LiveVideoDownload.view.VideoCrop
             }
             else
             {
-                CropConfig = new VideoCropConfigModel();
+                CropConfig = new VideoCropConfigModel() { texts = TextsModel, audio = AudioModel, speed = SpeedModel, thumb = ThumbModel };
             }
             ReviewCommand = new AnotherCommandImplementation(RunReviewSwatch);
             SaveConfigCommand = new AnotherCommandImplementation(RunSaveConfig);
