@@ -114,7 +114,7 @@ namespace LiveVideoDownload.Tests
             string target = Path.Combine(folder, "target.mp4");
 
             Assert.True(crop.cropVideo(source, target));
-            Assert.InRange(Duration(target), Duration(plain) - 0.2, Duration(plain) + 0.2);
+            Assert.InRange(Duration(target), Duration(source) - 0.2, Duration(source) + 0.2);
             Assert.NotEqual(Md5(plain, "v"), Md5(target, "v"));
             Assert.NotEqual(Md5(plain, "a"), Md5(target, "a"));
         }
