@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 
@@ -22,7 +23,7 @@ namespace LiveVideoDownload.model
         }
 
         /// <summary>
-        /// 运行 ffmpeg 设置目录下的 ffmpeg 或 ffprobe，等待结束；返回是否成功结束
+        /// 运行 ffmpeg 设置目录下的 ffmpeg 或 ffprobe，等待结束；返回是否成功结束（找不到程序时为 false）
         /// </summary>
         public static bool RunTool(string tool, string arguments, out string output)
         {
@@ -33,12 +34,20 @@ namespace LiveVideoDownload.model
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
-            using (Process process = Process.Start(info))
+            output = "";
+            try
             {
-                process.BeginErrorReadLine();
-                output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return process.ExitCode == 0;
+                using (Process process = Process.Start(info))
+                {
+                    process.BeginErrorReadLine();
+                    output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    return process.ExitCode == 0;
+                }
+            }
+            catch (Win32Exception)
+            {
+                return false;
             }
         }
     }

@@ -62,7 +62,7 @@ namespace LiveVideoDownload.model
 
             List<string> video = update.TextList.textLists.Select(drawtext).ToList();
             List<string> audio = new List<string>();
-            if (update.AudioItem.Status)
+            if (update.AudioItem.Status && sampleRate != null)
             {
                 int rate = int.Parse(sampleRate);
                 int tone = update.AudioItem.Tone;
