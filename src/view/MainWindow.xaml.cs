@@ -35,14 +35,11 @@ namespace LiveVideoDownload.view
         }
 
         /// <summary>
-        /// 授权被拒绝时停用其余界面
+        /// 只在最近一次授权被接受时启用其余界面，被拒绝或连不上服务端时停用
         /// </summary>
         private void NetControl_CommandFormLiveDownloadNetPage(object sender, LiveDownloadNetEventArgs dt)
         {
-            if (dt.cmd == "expred" || dt.cmd == "multi-terminal")
-            {
-                this.Dispatcher.Invoke(() => this.MainPanel.IsEnabled = false);
-            }
+            this.Dispatcher.Invoke(() => this.MainPanel.IsEnabled = dt.obj is BaseVo vo && vo.status == 1);
         }
 
         private void AddModel_AddDataItemWindowDataChange(object sender, DataChangeFormEventArgs dt)

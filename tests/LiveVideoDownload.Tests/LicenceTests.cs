@@ -86,14 +86,29 @@ namespace LiveVideoDownload.Tests
         }
 
         [Fact]
-        public void UnreachableServerRaisesNothingAndGivesNoTrial()
+        public void UnreachableServerRaisesHeartbeatWithNoAnswerAndGivesNoTrial()
         {
             LiveDownloadNet net = new LiveDownloadNet();
-            bool raised = false;
-            net.CommandFormLiveDownloadNet += (sender, dt) => raised = true;
+            LiveDownloadNetEventArgs raised = null;
+            net.CommandFormLiveDownloadNet += (sender, dt) => raised = dt;
             net.heartbeat();
-            Assert.False(raised);
+            Assert.NotNull(raised);
+            Assert.Null(raised.obj);
             Assert.Null(net.getTrial());
+        }
+
+        [Fact]
+        public void AcceptedHeartbeatRaisesTheAnswer()
+        {
+            LiveDownloadNet net = new LiveDownloadNet();
+            LiveDownloadNetEventArgs raised = null;
+            net.CommandFormLiveDownloadNet += (sender, dt) => raised = dt;
+            using (new TestServer(action => TestServer.Accept("")))
+            {
+                net.heartbeat();
+            }
+            Assert.Equal("ok", raised.cmd);
+            Assert.Equal(1, ((BaseVo)raised.obj).status);
         }
     }
 }

@@ -28,19 +28,13 @@ namespace LiveVideoDownload.model.live.dl
 
         public void heartbeat()
         {
-            BaseVo vo;
+            BaseVo vo = null;
             try
             {
                 vo = this.post("heartbeat");
             }
-            catch (Exception)
-            {
-                return;
-            }
-            if (vo.status != 1)
-            {
-                this.CommandFormLiveDownloadNet?.Invoke(this, new LiveDownloadNetEventArgs(vo.message, vo));
-            }
+            catch (Exception) { }
+            this.CommandFormLiveDownloadNet?.Invoke(this, new LiveDownloadNetEventArgs(vo?.message, vo));
         }
 
         public GetTrialVo getTrial()
