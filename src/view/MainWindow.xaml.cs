@@ -2,6 +2,7 @@ using LiveVideoDownload.model;
 using LiveVideoDownload.model.live.dl;
 using LiveVideoDownload.util;
 using LiveVideoDownload.view.VideoCrop;
+using Newtonsoft.Json;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Windows;
@@ -21,6 +22,7 @@ namespace LiveVideoDownload.view
             InitializeComponent();
             this.DataContext = this;
             this.AddModel.AddDataItemWindowDataChange += AddModel_AddDataItemWindowDataChange;
+            this.LoadSavedItems();
             this.AutoStart.IsChecked = this.applicationUtil.GetMeAutoStart();
 
             this.UserCenter.CommandFormLiveDownloadNetUserCenterPage += UserCenter_CommandFormLiveDownloadNetUserCenterPage;
@@ -48,6 +50,25 @@ namespace LiveVideoDownload.view
             dt.item.size = FileUtility.getVideoFileSizeString(folder);
             dt.item.videos = FileUtility.getVideoFileCount(folder);
             this.Dispatcher.Invoke(() => this.Items.Add(dt.item));
+        }
+
+        /// <summary>
+        /// 启动时把已保存的直播间（data\config\id.json，不含裁剪设置）放入列表
+        /// </summary>
+        private void LoadSavedItems()
+        {
+            string dpath = Setting.getConfig("data") + "\\config\\";
+            if (!Directory.Exists(dpath))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(dpath, "*.json"))
+            {
+                if (!file.EndsWith(".crop.config.json"))
+                {
+                    this.AddModel_AddDataItemWindowDataChange(this, new DataChangeFormEventArgs(JsonConvert.DeserializeObject<DataItem>(File.ReadAllText(file))));
+                }
+            }
         }
 
         private void BtnCrop_Click(object sender, RoutedEventArgs e)
