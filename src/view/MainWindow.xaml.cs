@@ -50,6 +50,7 @@ namespace LiveVideoDownload.view
             dt.item.size = FileUtility.getVideoFileSizeString(folder);
             dt.item.videos = FileUtility.getVideoFileCount(folder);
             this.Dispatcher.Invoke(() => this.Items.Add(dt.item));
+            this.AddModel.ControlsEnabled = true;
         }
 
         /// <summary>
