@@ -620,12 +620,9 @@ namespace LiveVideoDownload.model
                 }
 
             }
-            else
-            {
-                this.Message = "出错了，请稍侯再试";
-                this.CheckStatus = false;
-                this.ControlsEnabled = true;
-            }
+            this.Message = "出错了，请稍侯再试";
+            this.CheckStatus = false;
+            this.ControlsEnabled = true;
 
         }
 

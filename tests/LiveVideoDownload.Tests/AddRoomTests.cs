@@ -3,6 +3,7 @@ using LiveVideoDownload.model.inc;
 using LiveVideoDownload.model.live.dl;
 using System;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 namespace LiveVideoDownload.Tests
@@ -91,6 +92,17 @@ namespace LiveVideoDownload.Tests
             DataItemAddWindowModel model = new DataItemAddWindowModel() { Link = link };
             DataItemAddWindowModel.StartCheckCommand.Execute(null);
             Assert.Equal(message, model.Message);
+            Assert.True(model.ControlsEnabled);
+        }
+
+        [Fact]
+        public void KuaishouPageWithoutTheRoomFreesTheForm()
+        {
+            DataItemAddWindowModel model = new DataItemAddWindowModel() { CheckStatus = true, ControlsEnabled = false };
+            typeof(DataItemAddWindowModel).GetMethod("Kuaisho_CommandKuaishouWindow", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(model, new object[] { null, new LiveDownloadNetEventArgs("html", true, "<html><body>直播间不存在</body></html>") });
+            Assert.Equal("出错了，请稍侯再试", model.Message);
+            Assert.False(model.CheckStatus);
             Assert.True(model.ControlsEnabled);
         }
 
