@@ -18,12 +18,20 @@ namespace CefSharp
         bool Visit(Cookie cookie, int count, int total, ref bool deleteCookie);
     }
 
+    public interface IFrame
+    {
+        bool IsMain { get; }
+    }
+
     public class FrameLoadEndEventArgs : EventArgs
     {
-        public FrameLoadEndEventArgs(int httpStatusCode)
+        public FrameLoadEndEventArgs(IFrame frame, int httpStatusCode)
         {
+            Frame = frame;
             HttpStatusCode = httpStatusCode;
         }
+
+        public IFrame Frame { get; }
 
         /// <summary>0 when the page could not be reached.</summary>
         public int HttpStatusCode { get; }
@@ -87,8 +95,14 @@ namespace CefSharp.Wpf
                     source = "";
                     status = (int?)(e.Response as HttpWebResponse)?.StatusCode ?? 0;
                 }
-                FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(status));
+                FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(new MainFrame(), status));
             });
+        }
+
+        /// <summary>The stand-in loads only the page itself, never its subframes: its one frame is the main frame.</summary>
+        private sealed class MainFrame : IFrame
+        {
+            public bool IsMain => true;
         }
     }
 }

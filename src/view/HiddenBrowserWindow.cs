@@ -26,6 +26,10 @@ namespace LiveVideoDownload.view
 
         private async void Browser_FrameLoadEnd(object sender, FrameLoadEndEventArgs e)
         {
+            if (!e.Frame.IsMain)
+            {
+                return;
+            }
             string html = await this.browser.GetSourceAsync();
             this.Dispatcher.Invoke(() =>
             {
