@@ -670,6 +670,8 @@ namespace LiveVideoDownload.model
                         status = 2,
 
                     };
+                    Video vv = new Video(ditem);
+                    vv.saveData();
                     this.AddDataItemWindowDataChange.Invoke(this, new DataChangeFormEventArgs(ditem));
                     return;
 
@@ -728,6 +730,8 @@ namespace LiveVideoDownload.model
                             status = 2,
 
                         };
+                        Video vv = new Video(ditem);
+                        vv.saveData();
                         this.AddDataItemWindowDataChange.Invoke(this, new DataChangeFormEventArgs(ditem));
                         return;
 

@@ -107,6 +107,21 @@ namespace LiveVideoDownload.Tests
         }
 
         [Fact]
+        public void BilibiliAndEaseCcRoomsAreSaved()
+        {
+            DataItemAddWindowModel model = new DataItemAddWindowModel();
+            model.AddDataItemWindowDataChange += (sender, dt) => { };
+            foreach (var page in new[] { Tuple.Create("Bilibili_CommandBilibiliWindow", BilibiliPage, "21452505"), Tuple.Create("CC_CommandEaseCcWindow", EaseCcPage, "cc361433") })
+            {
+                string file = Path.Combine(Setting.getConfig("data") + "\\config\\", page.Item3 + ".json");
+                File.Delete(file);
+                typeof(DataItemAddWindowModel).GetMethod(page.Item1, BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(model, new object[] { null, new LiveDownloadNetEventArgs("html", true, page.Item2) });
+                Assert.True(File.Exists(file), page.Item1);
+            }
+        }
+
+        [Fact]
         public void SavedDouyinRoomIsNotAddedTwice()
         {
             DataItem room = new LiveDownloadNet().QueryParse(new ksHtmlParseVi("douyin", DouyinPage(2)));
