@@ -95,12 +95,18 @@ namespace LiveVideoDownload.Tests
             Assert.True(model.ControlsEnabled);
         }
 
+        /// <summary>What a hidden browser window hands its handler once the page has loaded.</summary>
+        private static void RaisePageLoaded(DataItemAddWindowModel model, string handler, string html)
+        {
+            typeof(DataItemAddWindowModel).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(model, new object[] { null, new LiveDownloadNetEventArgs("html", true, html) });
+        }
+
         [Fact]
         public void KuaishouPageWithoutTheRoomFreesTheForm()
         {
             DataItemAddWindowModel model = new DataItemAddWindowModel() { CheckStatus = true, ControlsEnabled = false };
-            typeof(DataItemAddWindowModel).GetMethod("Kuaisho_CommandKuaishouWindow", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(model, new object[] { null, new LiveDownloadNetEventArgs("html", true, "<html><body>直播间不存在</body></html>") });
+            RaisePageLoaded(model, "Kuaisho_CommandKuaishouWindow", "<html><body>直播间不存在</body></html>");
             Assert.Equal("出错了，请稍侯再试", model.Message);
             Assert.False(model.CheckStatus);
             Assert.True(model.ControlsEnabled);
@@ -115,8 +121,7 @@ namespace LiveVideoDownload.Tests
             {
                 string file = Path.Combine(Setting.getConfig("data") + "\\config\\", page.Item3 + ".json");
                 File.Delete(file);
-                typeof(DataItemAddWindowModel).GetMethod(page.Item1, BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(model, new object[] { null, new LiveDownloadNetEventArgs("html", true, page.Item2) });
+                RaisePageLoaded(model, page.Item1, page.Item2);
                 Assert.True(File.Exists(file), page.Item1);
             }
         }
