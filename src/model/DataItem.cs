@@ -557,7 +557,7 @@ namespace LiveVideoDownload.model
             if (link.StartsWith("https://live.bilibili.com/"))
             {
 
-                this.initBilbil(link);
+                this.initBilibili(link);
                 return;
             }
 
@@ -575,7 +575,7 @@ namespace LiveVideoDownload.model
         private void initKsWindow(string url) //快手
         {
             KuaishouWindow ksbz = new KuaishouWindow(url);
-            ksbz.CommandKuaishouWindow += Kuaisho_CommandKuaishouWindow;
+            ksbz.CommandKuaishouWindow += Kuaishou_CommandKuaishouWindow;
             ksbz.ShowInTaskbar = false;
             ksbz.WindowStyle = System.Windows.WindowStyle.None;
             ksbz.Visibility = System.Windows.Visibility.Collapsed;
@@ -586,7 +586,7 @@ namespace LiveVideoDownload.model
             ksbz.ShowDialog();
         }
 
-        private void Kuaisho_CommandKuaishouWindow(object sender, model.live.dl.LiveDownloadNetEventArgs dt)
+        private void Kuaishou_CommandKuaishouWindow(object sender, model.live.dl.LiveDownloadNetEventArgs dt)
         {
             bool success = (bool)dt.obj;
             if (success)
@@ -626,12 +626,12 @@ namespace LiveVideoDownload.model
 
         }
 
-        private void initBilbil(string url)//bilbil
+        private void initBilibili(string url)//bilibili
         {
             System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
             {
                 BilibiliWindow ksbz = new BilibiliWindow(url);
-                ksbz.CommandBilibilWindow += Bilibili_CommandBilibiliWindow;
+                ksbz.CommandBilibiliWindow += Bilibili_CommandBilibiliWindow;
                 ksbz.ShowInTaskbar = false;
                 ksbz.WindowStyle = System.Windows.WindowStyle.None;
                 ksbz.Visibility = System.Windows.Visibility.Collapsed;

@@ -8,7 +8,7 @@ namespace LiveVideoDownload.view
     /// </summary>
     public class BilibiliWindow : HiddenBrowserWindow
     {
-        public event EventHandler<LiveDownloadNetEventArgs> CommandBilibilWindow;
+        public event EventHandler<LiveDownloadNetEventArgs> CommandBilibiliWindow;
 
         public BilibiliWindow(string url) : base(url)
         {
@@ -16,7 +16,7 @@ namespace LiveVideoDownload.view
 
         protected override void OnPageLoaded(LiveDownloadNetEventArgs dt)
         {
-            this.CommandBilibilWindow?.Invoke(this, dt);
+            this.CommandBilibiliWindow?.Invoke(this, dt);
         }
     }
 }

@@ -106,7 +106,7 @@ namespace LiveVideoDownload.Tests
         public void KuaishouPageWithoutTheRoomFreesTheForm()
         {
             DataItemAddWindowModel model = new DataItemAddWindowModel() { CheckStatus = true, ControlsEnabled = false };
-            RaisePageLoaded(model, "Kuaisho_CommandKuaishouWindow", "<html><body>直播间不存在</body></html>");
+            RaisePageLoaded(model, "Kuaishou_CommandKuaishouWindow", "<html><body>直播间不存在</body></html>");
             Assert.Equal("出错了，请稍侯再试", model.Message);
             Assert.False(model.CheckStatus);
             Assert.True(model.ControlsEnabled);
