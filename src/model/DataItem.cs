@@ -574,16 +574,16 @@ namespace LiveVideoDownload.model
 
         private void initKsWindow(string url) //快手
         {
-            KuaishouWindow ksbz = new KuaishouWindow(url);
-            ksbz.CommandKuaishouWindow += Kuaishou_CommandKuaishouWindow;
-            ksbz.ShowInTaskbar = false;
-            ksbz.WindowStyle = System.Windows.WindowStyle.None;
-            ksbz.Visibility = System.Windows.Visibility.Collapsed;
+            KuaishouWindow ksWin = new KuaishouWindow(url);
+            ksWin.CommandKuaishouWindow += Kuaishou_CommandKuaishouWindow;
+            ksWin.ShowInTaskbar = false;
+            ksWin.WindowStyle = System.Windows.WindowStyle.None;
+            ksWin.Visibility = System.Windows.Visibility.Collapsed;
 
-            ksbz.Left = -10000;
-            ksbz.Top = -10000;
-            ksbz.Opacity = 0;
-            ksbz.ShowDialog();
+            ksWin.Left = -10000;
+            ksWin.Top = -10000;
+            ksWin.Opacity = 0;
+            ksWin.ShowDialog();
         }
 
         private void Kuaishou_CommandKuaishouWindow(object sender, model.live.dl.LiveDownloadNetEventArgs dt)
@@ -630,16 +630,16 @@ namespace LiveVideoDownload.model
         {
             System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
             {
-                BilibiliWindow ksbz = new BilibiliWindow(url);
-                ksbz.CommandBilibiliWindow += Bilibili_CommandBilibiliWindow;
-                ksbz.ShowInTaskbar = false;
-                ksbz.WindowStyle = System.Windows.WindowStyle.None;
-                ksbz.Visibility = System.Windows.Visibility.Collapsed;
+                BilibiliWindow biliWin = new BilibiliWindow(url);
+                biliWin.CommandBilibiliWindow += Bilibili_CommandBilibiliWindow;
+                biliWin.ShowInTaskbar = false;
+                biliWin.WindowStyle = System.Windows.WindowStyle.None;
+                biliWin.Visibility = System.Windows.Visibility.Collapsed;
 
-                ksbz.Left = -10000;
-                ksbz.Top = -10000;
-                ksbz.Opacity = 0;
-                ksbz.ShowDialog();
+                biliWin.Left = -10000;
+                biliWin.Top = -10000;
+                biliWin.Opacity = 0;
+                biliWin.ShowDialog();
             }));
             
         }
