@@ -512,7 +512,7 @@ namespace LiveVideoDownload.model
                 {
                     douyinId = link.Substring("https://live.douyin.com/".Length);
                 }
-                string dpath = Setting.getConfig("data")?.ToString()+ "\\config\\";
+                string dpath = Setting.getConfig("data") + "\\config\\";
                 string data_file=douyinId + ".json";
                 if (System.IO.File.Exists( System.IO.Path.Combine(dpath, data_file)))
                 {
@@ -628,7 +628,7 @@ namespace LiveVideoDownload.model
 
         private void initBilibili(string url)//bilibili
         {
-            System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 BilibiliWindow biliWin = new BilibiliWindow(url);
                 biliWin.CommandBilibiliWindow += Bilibili_CommandBilibiliWindow;
@@ -640,7 +640,7 @@ namespace LiveVideoDownload.model
                 biliWin.Top = -10000;
                 biliWin.Opacity = 0;
                 biliWin.ShowDialog();
-            }));
+            });
             
         }
 
@@ -687,7 +687,7 @@ namespace LiveVideoDownload.model
 
         private void initEaseCc(string url)
         {
-            System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 EaseCcWindow ccWin = new EaseCcWindow(url);
                 ccWin.CommandEaseCcWindow += CC_CommandEaseCcWindow;
@@ -698,7 +698,7 @@ namespace LiveVideoDownload.model
                 ccWin.Top = -10000;
                 ccWin.Opacity = 0;
                 ccWin.ShowDialog();
-            }));
+            });
             
         }
 

@@ -48,7 +48,7 @@ namespace LiveVideoDownload.model
 
         public void saveData()
         {
-            string dpath = Setting.getConfig("data")?.ToString() + "\\config\\";
+            string dpath = Setting.getConfig("data") + "\\config\\";
             Directory.CreateDirectory(dpath);
             DouyingInfoSaveModel model = new DouyingInfoSaveModel()
             {

@@ -37,7 +37,7 @@ namespace LiveVideoDownload.view.VideoCrop
             Model.CommandFormVideoCropReviewWindow += CommandFormVideoCropReviewWindow;
             base.DataContext = Model;
             Data = data;
-            Library.FFmpegDirectory = model.Setting.getConfig("ffmpeg").ToString();
+            Library.FFmpegDirectory = model.Setting.getConfig("ffmpeg");
             Library.FFmpegLoadModeFlags = FFmpeg.AutoGen.FFmpegLoadMode.FullFeatures;
             Library.EnableWpfMultiThreadedVideo = false;
             Library.LoadFFmpeg();
@@ -51,7 +51,7 @@ namespace LiveVideoDownload.view.VideoCrop
             string existsMp = getExistsMp4();
             if (Data.livestatus == 1 || existsMp != null)
             {
-                string text = Path.Combine(model.Setting.getConfig("data").ToString(), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
+                string text = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
                 if (!Directory.Exists(text))
                 {
                     Directory.CreateDirectory(text);
@@ -133,7 +133,7 @@ namespace LiveVideoDownload.view.VideoCrop
         
         private string getExistsMp4()
         {
-            string text = Path.Combine(model.Setting.getConfig("data").ToString(), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id));
+            string text = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id));
             if (!Directory.Exists(text))
             {
                 return null;
@@ -220,7 +220,7 @@ namespace LiveVideoDownload.view.VideoCrop
         private void Window_Closed(object sender, EventArgs e)
         {
             Model.Message = "正在关闭，请稍等";
-            string text = Path.Combine(model.Setting.getConfig("data").ToString(), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
+            string text = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
             corpFile = Path.Combine(text, "copy.review.original.mp4");
             string cropReviewFile = corpFile.Replace("original", "target");
             if (mediaElement != null)

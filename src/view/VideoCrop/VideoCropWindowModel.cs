@@ -144,7 +144,7 @@ namespace LiveVideoDownload.view.VideoCrop
         public VideoCropWindowModel(ref model.DataItem data)
         {
             Data = data;
-            string text = Path.Combine(model.Setting.getConfig("data").ToString(), "config\\" + data.id + ".crop.config.json");
+            string text = Path.Combine(model.Setting.getConfig("data"), "config\\" + data.id + ".crop.config.json");
             if (File.Exists(text))
             {
                 string value = File.ReadAllText(text);
@@ -167,7 +167,7 @@ namespace LiveVideoDownload.view.VideoCrop
         
         private void RunDelConfig(object obj)
         {
-            string path = Path.Combine(Path.Combine(model.Setting.getConfig("data").ToString(), "config"), Data.id + ".crop.config.json");
+            string path = Path.Combine(Path.Combine(model.Setting.getConfig("data"), "config"), Data.id + ".crop.config.json");
             if (File.Exists(path))
             {
                 File.Delete(path);
@@ -189,7 +189,7 @@ namespace LiveVideoDownload.view.VideoCrop
 
         private void RunSaveConfig(object obj)
         {
-            string text = Path.Combine(model.Setting.getConfig("data").ToString(), "config");
+            string text = Path.Combine(model.Setting.getConfig("data"), "config");
             if (!Directory.Exists(text))
             {
                 Directory.CreateDirectory(text);
