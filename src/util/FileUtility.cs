@@ -32,19 +32,19 @@ namespace LiveVideoDownload.util
                     Directory.CreateDirectory(destFolder);
                 }
                 string[] files = Directory.GetFiles(sourceFolder);
-                foreach (string text in files)
+                foreach (string file in files)
                 {
-                    string fileName = Path.GetFileName(text);
+                    string fileName = Path.GetFileName(file);
                     string destFileName = Path.Combine(destFolder, fileName);
-                    File.Copy(text, destFileName);
+                    File.Copy(file, destFileName);
                 }
                 string[] directories = Directory.GetDirectories(sourceFolder);
-                foreach (string text2 in directories)
+                foreach (string subFolder in directories)
                 {
-                    string[] array = text2.Split('\\');
-                    string path = array[array.Length - 1];
-                    string destFolder2 = Path.Combine(destFolder, path);
-                    CopyFolder(text2, destFolder2);
+                    string[] names = subFolder.Split('\\');
+                    string name = names[names.Length - 1];
+                    string destSubFolder = Path.Combine(destFolder, name);
+                    CopyFolder(subFolder, destSubFolder);
                 }
             }
             catch (Exception ex)
@@ -62,19 +62,19 @@ namespace LiveVideoDownload.util
                     Directory.CreateDirectory(destFolder);
                 }
                 string[] files = Directory.GetFiles(sourceFolder);
-                foreach (string text in files)
+                foreach (string file in files)
                 {
-                    string fileName = Path.GetFileName(text);
+                    string fileName = Path.GetFileName(file);
                     string destFileName = Path.Combine(destFolder, fileName);
-                    File.Move(text, destFileName);
+                    File.Move(file, destFileName);
                 }
                 string[] directories = Directory.GetDirectories(sourceFolder);
-                foreach (string text2 in directories)
+                foreach (string subFolder in directories)
                 {
-                    string[] array = text2.Split('\\');
-                    string path = array[array.Length - 1];
-                    string destFolder2 = Path.Combine(destFolder, path);
-                    MoveFolder(text2, destFolder2);
+                    string[] names = subFolder.Split('\\');
+                    string name = names[names.Length - 1];
+                    string destSubFolder = Path.Combine(destFolder, name);
+                    MoveFolder(subFolder, destSubFolder);
                 }
                 Directory.Delete(sourceFolder);
             }
@@ -89,18 +89,18 @@ namespace LiveVideoDownload.util
         public static long getVideoSize(string path)
         {
             DirectoryInfo directoryInfo = new DirectoryInfo(path);
-            long num = 0L;
+            long size = 0L;
             FileInfo[] files = directoryInfo.GetFiles();
             foreach (FileInfo fileInfo in files)
             {
-                num += fileInfo.Length;
+                size += fileInfo.Length;
             }
             DirectoryInfo[] directories = directoryInfo.GetDirectories();
-            foreach (DirectoryInfo directoryInfo2 in directories)
+            foreach (DirectoryInfo subDirectory in directories)
             {
-                num += getVideoSize(directoryInfo2.FullName);
+                size += getVideoSize(subDirectory.FullName);
             }
-            return num;
+            return size;
         }
 
         public static string getVideoFileSizeString(string fpath)
@@ -109,20 +109,20 @@ namespace LiveVideoDownload.util
             {
                 return "0";
             }
-            long num = getVideoSize(fpath);
-            if (num / 1073741824 >= 1)
+            long size = getVideoSize(fpath);
+            if (size / GB >= 1)
             {
-                return Math.Round((double)(num / 1073741824f), 2).ToString() + "GB";
+                return Math.Round(size / (float)GB, 2).ToString() + "GB";
             }
-            if (num / 1048576 >= 1)
+            if (size / MB >= 1)
             {
-                return Math.Round((double)(num / 1048576f), 2).ToString() + "MB";
+                return Math.Round(size / (float)MB, 2).ToString() + "MB";
             }
-            if (num / 1024 >= 1)
+            if (size / KB >= 1)
             {
-                return Math.Round((double)(num / 1024f), 2).ToString() + "KB";
+                return Math.Round(size / (float)KB, 2).ToString() + "KB";
             }
-            return num + "B";
+            return size + "B";
         }
 
         public static int getVideoFileCount(string fpath)
@@ -132,21 +132,21 @@ namespace LiveVideoDownload.util
                 return 0;
             }
             DirectoryInfo directoryInfo = new DirectoryInfo(fpath);
-            int num = 0;
+            int count = 0;
             FileInfo[] files = directoryInfo.GetFiles();
             foreach (FileInfo fileInfo in files)
             {
                 if (fileInfo.Name.EndsWith(".mp4") && fileInfo.Length > 0)
                 {
-                    num++;
+                    count++;
                 }
             }
             DirectoryInfo[] directories = directoryInfo.GetDirectories();
-            foreach (DirectoryInfo fpath2 in directories)
+            foreach (DirectoryInfo subDirectory in directories)
             {
-                num += getVideoFileCount(fpath2.FullName);
+                count += getVideoFileCount(subDirectory.FullName);
             }
-            return num;
+            return count;
         }
     }
 }
