@@ -31,17 +31,17 @@ namespace LiveVideoDownload.util
                 }
                 else if (quickFromFolder.Count < 1)
                 {
-                    CreateShortcut(systemStartPath, "小宾直播录制器", appAllPath, "小宾直播录制器-自媒体人必备工具箱");
+                    CreateShortcut(systemStartPath, QuickName, appAllPath, "小宾直播录制器-自媒体人必备工具箱");
                 }
             }
             else
             {
-                List<string> quickFromFolder2 = GetQuickFromFolder(systemStartPath, appAllPath);
-                if (quickFromFolder2.Count > 0)
+                List<string> quickFromFolder = GetQuickFromFolder(systemStartPath, appAllPath);
+                if (quickFromFolder.Count > 0)
                 {
-                    for (int j = 0; j < quickFromFolder2.Count; j++)
+                    for (int j = 0; j < quickFromFolder.Count; j++)
                     {
-                        DeleteFile(quickFromFolder2[j]);
+                        DeleteFile(quickFromFolder[j]);
                     }
                 }
             }
@@ -67,20 +67,19 @@ namespace LiveVideoDownload.util
                 {
                     Directory.CreateDirectory(directory);
                 }
-                string text = Path.Combine(directory, $"{shortcutName}.lnk");
-                dynamic val = Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8")));
-                dynamic val2 = val.CreateShortcut(text);
-                val2.TargetPath = targetPath;
-                val2.WorkingDirectory = Path.GetDirectoryName(targetPath);
-                val2.WindowStyle = 1;
-                val2.Description = description;
-                val2.IconLocation = (string.IsNullOrWhiteSpace(iconLocation) ? targetPath : iconLocation);
-                val2.Save();
+                string shortcutPath = Path.Combine(directory, $"{shortcutName}.lnk");
+                dynamic shell = Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8")));
+                dynamic shortcut = shell.CreateShortcut(shortcutPath);
+                shortcut.TargetPath = targetPath;
+                shortcut.WorkingDirectory = Path.GetDirectoryName(targetPath);
+                shortcut.WindowStyle = 1;
+                shortcut.Description = description;
+                shortcut.IconLocation = (string.IsNullOrWhiteSpace(iconLocation) ? targetPath : iconLocation);
+                shortcut.Save();
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                _ = ex.Message;
             }
             return false;
         }
@@ -89,7 +88,6 @@ namespace LiveVideoDownload.util
         private List<string> GetQuickFromFolder(string directory, string targetPath)
         {
             List<string> list = new List<string>();
-            list.Clear();
             string[] files = Directory.GetFiles(directory, "*.lnk");
             if (files == null || files.Length < 1)
             {
@@ -110,9 +108,9 @@ namespace LiveVideoDownload.util
         {
             if (File.Exists(shortcutPath))
             {
-                dynamic val = Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8")));
-                dynamic val2 = val.CreateShortcut(shortcutPath);
-                return val2.TargetPath;
+                dynamic shell = Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8")));
+                dynamic shortcut = shell.CreateShortcut(shortcutPath);
+                return shortcut.TargetPath;
             }
             return "";
         }
@@ -133,7 +131,7 @@ namespace LiveVideoDownload.util
         
         public void CreateDesktopQuick()
         {
-            CreateShortcut(desktopPath, "小宾直播录制器", appAllPath, "小宾直播录制器-自媒体人必备工具箱");
+            CreateShortcut(desktopPath, QuickName, appAllPath, "小宾直播录制器-自媒体人必备工具箱");
         }
 
         
