@@ -24,7 +24,7 @@ namespace LiveVideoDownload.view.VideoCrop
         private MediaElement mediaElement;
 
         
-        private string corpFile { get; set; }
+        private string cropFile { get; set; }
 
         
         private model.LiveSaveCrop liveSaveCrop { get; } = new model.LiveSaveCrop(true);
@@ -35,7 +35,7 @@ namespace LiveVideoDownload.view.VideoCrop
             InitializeComponent();
             Model = new VideoCropWindowModel(ref data);
             Model.CommandFormVideoCropReviewWindow += CommandFormVideoCropReviewWindow;
-            base.DataContext = Model;
+            this.DataContext = Model;
             Data = data;
             Library.FFmpegDirectory = model.Setting.getConfig("ffmpeg");
             Library.FFmpegLoadModeFlags = FFmpeg.AutoGen.FFmpegLoadMode.FullFeatures;
@@ -51,39 +51,39 @@ namespace LiveVideoDownload.view.VideoCrop
             string existsMp = getExistsMp4();
             if (Data.livestatus == 1 || existsMp != null)
             {
-                string text = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
-                if (!Directory.Exists(text))
+                string cropFolder = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
+                if (!Directory.Exists(cropFolder))
                 {
-                    Directory.CreateDirectory(text);
+                    Directory.CreateDirectory(cropFolder);
                 }
-                corpFile = Path.Combine(text, "copy.review.original.mp4");
+                cropFile = Path.Combine(cropFolder, "copy.review.original.mp4");
 
                 model.LiveSaveClass live = new model.LiveSaveClass();
-                if (!File.Exists(corpFile))
+                if (!File.Exists(cropFile))
                 {
                     Task task = new Task(delegate
                     {
                         if (Data.livestatus == 1)
                         {
-                            live.ConvertVideoReview(Data, corpFile);
+                            live.ConvertVideoReview(Data, cropFile);
                         }
                         else
                         {
-                            live.ConvertVideoReview(existsMp, corpFile);
+                            live.ConvertVideoReview(existsMp, cropFile);
                         }
                     });
                     task.ContinueWith(delegate
                     {
                         Application.Current.Dispatcher.Invoke(delegate
                         {
-                            initPlayer(corpFile);
+                            initPlayer(cropFile);
                         });
                     });
                     task.Start();
                 }
                 else
                 {
-                    initPlayer(corpFile);
+                    initPlayer(cropFile);
                 }
             }
         }
@@ -95,7 +95,7 @@ namespace LiveVideoDownload.view.VideoCrop
             mediaElement = new MediaElement();
             PleyerElement.Children.Add(mediaElement);
             mediaElement.Open(new Uri(url));
-            mediaElement.Height = base.Height - 120.0;
+            mediaElement.Height = this.Height - 120.0;
             mediaElement.MediaEnded += media_MediaEnded;
             mediaElement.MediaOpened += MediaElement_MediaOpened;
             mediaElement.Loaded += media_Loaded;
@@ -133,23 +133,23 @@ namespace LiveVideoDownload.view.VideoCrop
         
         private string getExistsMp4()
         {
-            string text = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id));
-            if (!Directory.Exists(text))
+            string videoFolder = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id));
+            if (!Directory.Exists(videoFolder))
             {
                 return null;
             }
-            DirectoryInfo directoryInfo = new DirectoryInfo(text);
-            string text2 = "";
+            DirectoryInfo directoryInfo = new DirectoryInfo(videoFolder);
+            string videoFile = "";
             foreach (FileInfo fileInfo in directoryInfo.GetFiles())
             {
                 if (fileInfo.Length > 0)
                 {
-                    text2 = fileInfo.FullName;
+                    videoFile = fileInfo.FullName;
                 }
             }
-            if (!(text2 == ""))
+            if (videoFile != "")
             {
-                return text2;
+                return videoFile;
             }
             return null;
         }
@@ -158,7 +158,7 @@ namespace LiveVideoDownload.view.VideoCrop
         {
             if (mediaElement != null)
             {
-                mediaElement.Height = base.Height - 120.0;
+                mediaElement.Height = this.Height - 120.0;
             }
         }
 
@@ -169,14 +169,14 @@ namespace LiveVideoDownload.view.VideoCrop
         
         private void CommandFormVideoCropReviewWindow(object sender, VideoCropEventArgs dt)
         {
-            if (corpFile != null && corpFile != "")
+            if (cropFile != null && cropFile != "")
             {
                 if (dt.cmd == "review" && dt.obj != null)
                 {
-                    string cropReviewFile = corpFile.Replace("original", "target");
+                    string cropReviewFile = cropFile.Replace("original", "target");
                     mediaElement.Stop();
                     liveSaveCrop.Config = (VideoCropConfigModel)dt.obj;
-                    if (liveSaveCrop.cropVideo(corpFile, cropReviewFile))
+                    if (liveSaveCrop.cropVideo(cropFile, cropReviewFile))
                     {
                         for (int i = 0; i < 100; i++)
                         {
@@ -186,7 +186,7 @@ namespace LiveVideoDownload.view.VideoCrop
                                 break;
                             }
                         }
-                        base.Dispatcher.Invoke(delegate
+                        this.Dispatcher.Invoke(delegate
                         {
                             mediaElement.Open(new Uri(cropReviewFile));
                             mediaElement.Play();
@@ -220,22 +220,22 @@ namespace LiveVideoDownload.view.VideoCrop
         private void Window_Closed(object sender, EventArgs e)
         {
             Model.Message = "正在关闭，请稍等";
-            string text = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
-            corpFile = Path.Combine(text, "copy.review.original.mp4");
-            string cropReviewFile = corpFile.Replace("original", "target");
+            string cropFolder = Path.Combine(model.Setting.getConfig("data"), "video\\" + util.FileUtility.GetExtName(Data.name, Data.id) + "\\crop");
+            cropFile = Path.Combine(cropFolder, "copy.review.original.mp4");
+            string cropReviewFile = cropFile.Replace("original", "target");
             if (mediaElement != null)
             {
                 mediaElement.Close();
             }
             new Task(delegate
             {
-                if (File.Exists(corpFile))
+                if (File.Exists(cropFile))
                 {
                     for (int i = 0; i < 10; i++)
                     {
                         try
                         {
-                            File.Delete(corpFile);
+                            File.Delete(cropFile);
                             break;
                         }
                         catch (Exception)

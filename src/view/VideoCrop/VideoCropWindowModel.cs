@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Input;
 using Microsoft.Win32;
 using LiveVideoDownload.model;
-using LiveVideoDownload.view.VideoCrop;
 
 namespace LiveVideoDownload.view.VideoCrop
 {
@@ -144,11 +143,10 @@ namespace LiveVideoDownload.view.VideoCrop
         public VideoCropWindowModel(ref model.DataItem data)
         {
             Data = data;
-            string text = Path.Combine(model.Setting.getConfig("data"), "config\\" + data.id + ".crop.config.json");
-            if (File.Exists(text))
+            string configFile = Path.Combine(model.Setting.getConfig("data"), "config\\" + data.id + ".crop.config.json");
+            if (File.Exists(configFile))
             {
-                string value = File.ReadAllText(text);
-                CropConfig = JsonConvert.DeserializeObject<VideoCropConfigModel>(value);
+                CropConfig = JsonConvert.DeserializeObject<VideoCropConfigModel>(File.ReadAllText(configFile));
                 TextsModel = CropConfig.texts;
                 AudioModel = CropConfig.audio;
                 SpeedModel = CropConfig.speed;
@@ -189,21 +187,20 @@ namespace LiveVideoDownload.view.VideoCrop
 
         private void RunSaveConfig(object obj)
         {
-            string text = Path.Combine(model.Setting.getConfig("data"), "config");
-            if (!Directory.Exists(text))
+            string configFolder = Path.Combine(model.Setting.getConfig("data"), "config");
+            if (!Directory.Exists(configFolder))
             {
-                Directory.CreateDirectory(text);
+                Directory.CreateDirectory(configFolder);
             }
-            string text2 = Path.Combine(text, Data.id + ".crop.config.json");
-            string contents = JsonConvert.SerializeObject(CropConfig);
-            File.WriteAllText(text2, contents);
-            if (File.Exists(text2))
+            string configFile = Path.Combine(configFolder, Data.id + ".crop.config.json");
+            File.WriteAllText(configFile, JsonConvert.SerializeObject(CropConfig));
+            if (File.Exists(configFile))
             {
                 MessageBox.Show("保存成功", "成功", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             else
             {
-                MessageBox.Show("保存失败,请确认目录有可写权限\n目录：" + text, "出错", MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show("保存失败,请确认目录有可写权限\n目录：" + configFolder, "出错", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
 
