@@ -50,22 +50,22 @@ namespace LiveVideoDownload.view.VideoCrop
                     continue;
                 }
 
-                var recordments = strLine.Split('\t');
+                var columns = strLine.Split('\t');
 
-                if (recordments.Length < 3)
+                if (columns.Length < 3)
                 {
                     continue;
                 }
 
-                var sec = int.Parse(recordments[0]);
+                var sec = int.Parse(columns[0]);
                 var _startSec = currInfoPostion * this.TimeLimit;
                 var _endSec = (currInfoPostion + 1) * this.TimeLimit;
                 if (_startSec > sec || _endSec <= sec)
                 {
                     continue;
                 }
-                var x = sec / this.TimeLimit;
-                VideoCropRecordDataItem record = new VideoCropRecordDataItem(sec- x*this.TimeLimit, recordments[1], recordments[2]);
+                var segment = sec / this.TimeLimit;
+                VideoCropRecordDataItem record = new VideoCropRecordDataItem(sec- segment*this.TimeLimit, columns[1], columns[2]);
                 this.Datas.Add(record);
                 this.Count += 1;
 

@@ -19,9 +19,9 @@ namespace LiveVideoDownload.view.VideoCrop
         }
         public VideoCropTextsModel():base()
         {
-            this.Online = new VideoCropTextItem(1);
-            this.TimeText = new VideoCropTextItem(2);
-            this.Custom = new VideoCropTextItem(3);
+            this.Online = new VideoCropTextItem((int)VideoCropTextItem.CropModel.ONLINE);
+            this.TimeText = new VideoCropTextItem((int)VideoCropTextItem.CropModel.TIME);
+            this.Custom = new VideoCropTextItem((int)VideoCropTextItem.CropModel.CUSTOM);
         }
         public VideoCropTextItem TimeText
         {

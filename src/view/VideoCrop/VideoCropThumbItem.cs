@@ -1,5 +1,4 @@
 using LiveVideoDownload.model;
-using static LiveVideoDownload.view.VideoCrop.VideoCropTextItem;
 
 namespace LiveVideoDownload.view.VideoCrop
 {
