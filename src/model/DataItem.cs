@@ -449,7 +449,7 @@ namespace LiveVideoDownload.model
         {
             StartCheckCommand = new AnotherCommandImplementation(StartCheckItem);
             this.liveNet = new model.live.dl.LiveDownloadNet();
-            this.liveNet.CommandFormDateItemListPage += CommandFormDataItemAddPage;
+            this.liveNet.CommandFormDataItemListPage += CommandFormDataItemAddPage;
         }
 
         public model.live.dl.LiveDownloadNet liveNet { get; set; }

@@ -19,7 +19,7 @@ namespace LiveVideoDownload.model.live.dl
     {
         public delegate void CommandFormLiveDownloadNetHandler(object sender, LiveDownloadNetEventArgs dt);
         public event CommandFormLiveDownloadNetHandler CommandFormLiveDownloadNet;
-        public event CommandFormLiveDownloadNetHandler CommandFormDateItemListPage;
+        public event CommandFormLiveDownloadNetHandler CommandFormDataItemListPage;
 
         public void initServerConnection()
         {
