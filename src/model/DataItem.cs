@@ -530,9 +530,9 @@ namespace LiveVideoDownload.model
                     created= DateTime.Now,
                     status= 0,
                 };
-                Video vv = new Video(ditem);
-                vv.liveNet = this.liveNet;
-                ditem = vv.ParseLiveRoom(true);
+                Video video = new Video(ditem);
+                video.liveNet = this.liveNet;
+                ditem = video.ParseLiveRoom(true);
                 if (ditem.id == "" || ditem.id == null)
                 {
                     this.Message = "出错了，请稍侯再试";
@@ -612,8 +612,8 @@ namespace LiveVideoDownload.model
                         status=2,
 
                     };
-                    Video vv = new Video(ditem);
-                    vv.saveData();
+                    Video video = new Video(ditem);
+                    video.saveData();
                     this.AddDataItemWindowDataChange.Invoke(this, new DataChangeFormEventArgs(ditem));
                     return;
 
@@ -670,8 +670,8 @@ namespace LiveVideoDownload.model
                         status = 2,
 
                     };
-                    Video vv = new Video(ditem);
-                    vv.saveData();
+                    Video video = new Video(ditem);
+                    video.saveData();
                     this.AddDataItemWindowDataChange.Invoke(this, new DataChangeFormEventArgs(ditem));
                     return;
 
@@ -730,8 +730,8 @@ namespace LiveVideoDownload.model
                             status = 2,
 
                         };
-                        Video vv = new Video(ditem);
-                        vv.saveData();
+                        Video video = new Video(ditem);
+                        video.saveData();
                         this.AddDataItemWindowDataChange.Invoke(this, new DataChangeFormEventArgs(ditem));
                         return;
 
